@@ -1,0 +1,94 @@
+using UnityEngine;
+
+public class CircleGenerate : MonoBehaviour
+{
+	private void Awake()
+	{
+		this.ObsToGen = PlayerPrefs.GetInt("Level");
+		// Gate count is the level plus 5, so a missing key gives 5 and level 3 gives 8.
+		this.ObsToGen += 5;
+		for (int i = 0; i < base.transform.childCount; i++)
+		{
+			// Destroy takes effect at end of frame, so these children still count in childCount
+			// and GetChild until then.
+			Object.Destroy(base.transform.GetChild(i).gameObject);
+		}
+		this.GenerateOBS();
+		for (int j = 0; j < base.transform.childCount; j++)
+		{
+			base.transform.GetChild(j).name = "Gate " + j;
+		}
+	}
+
+	private void GenerateOBS()
+	{
+		for (int i = 0; i < this.ObsToGen; i++)
+		{
+			if (i == 0)
+			{
+				// The int Range excludes its upper bound, so the first gate is always Obstacle[0].
+				GameObject gameObject = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, 1)]);
+				gameObject.transform.SetParent(base.transform);
+				gameObject.transform.localPosition = new Vector3(0f, 0f, (float)this.DistOfFirstObs);
+			}
+			else
+			{
+				if (PlayerPrefs.GetInt("Level") < 2)
+				{
+					GameObject gameObject2 = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, this.Obstacle.Length)]);
+					gameObject2.transform.SetParent(base.transform);
+					// Each gate goes DistBetwnObs past the previous one; with the defaults and
+					// this object at the origin, that is 30, 50, 70.
+					gameObject2.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+				}
+				else
+				{
+					// From level 2 on, the values 8 and 9 out of 0 to 9 give a 20% chance of a
+					// moving gate with a random animation speed.
+					int num = Random.Range(0, 10);
+					if (num == 8 || num == 9)
+					{
+						GameObject gameObject3 = Object.Instantiate<GameObject>(this.MovingObstacle[Random.Range(0, this.MovingObstacle.Length)]);
+						gameObject3.transform.SetParent(base.transform);
+						gameObject3.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+						gameObject3.GetComponent<Animator>().speed = Random.Range(0.3f, 1f);
+					}
+					else
+					{
+						GameObject gameObject4 = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, this.Obstacle.Length)]);
+						gameObject4.transform.SetParent(base.transform);
+						gameObject4.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+					}
+				}
+				// The finish is placed only after the last gate, so at least two gates are needed.
+				// An existing Finish object is moved rather than duplicated: with 5 gates it sits
+				// at 140.
+				if (i == this.ObsToGen - 1)
+				{
+					if (!GameObject.FindGameObjectWithTag("Finish"))
+					{
+						Object.Instantiate<GameObject>(this.FinishOBJ).transform.position = new Vector3(0f, 1.5f, base.transform.GetChild(i).localPosition.z + (float)this.DistLastObsFinish);
+					}
+					else
+					{
+						GameObject.FindGameObjectWithTag("Finish").transform.localPosition = new Vector3(0f, 1.5f, base.transform.GetChild(i).localPosition.z + (float)this.DistLastObsFinish);
+					}
+				}
+			}
+		}
+	}
+
+	public GameObject FinishOBJ;
+
+	public GameObject[] Obstacle;
+
+	public GameObject[] MovingObstacle;
+
+	public int DistLastObsFinish = 30;
+
+	public int DistOfFirstObs = 30;
+
+	public int DistBetwnObs = 20;
+
+	private int ObsToGen;
+}
