@@ -64,6 +64,7 @@ public class BallScript : MonoBehaviour
 
 	private void PhoneShake()
 	{
+		Handheld.Vibrate();
 	}
 
 	private void CheckProtectState()
