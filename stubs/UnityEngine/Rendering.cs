@@ -63,7 +63,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (own == null || own != sharedMaterial)
+				if (own != sharedMaterial)
 					own = sharedMaterial = new Material(sharedMaterial);
 				return own;
 			}
