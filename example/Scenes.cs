@@ -58,6 +58,9 @@ public static class Scenes
 		gates.Obstacle = new[] { Gate(0f, false), Gate(-1.1f, false), Gate(1.1f, false) };
 		gates.MovingObstacle = new[] { Gate(0f, true) };
 		gates.FinishOBJ = Finish(ball.gameObject);
+		// The gates laid out in the editor, which CircleGenerate replaces.
+		for (int i = 0; i < 3; i++)
+			Object.Instantiate(gates.Obstacle[0], new Vector3(0f, 0f, 30f + 20f * i), Quaternion.identity).transform.SetParent(gates.transform);
 
 		var gm = Make("GameManager", null, Vector3.zero).AddComponent<GameManager>();
 		gm.Gradient = Ui<Image>("Gradient");

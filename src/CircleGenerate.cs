@@ -10,9 +10,10 @@ public class CircleGenerate : MonoBehaviour
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
 			// Destroy takes effect at end of frame, so these children still count in childCount
-			// and GetChild until then.
+			// and GetChild until they are detached below.
 			Object.Destroy(base.transform.GetChild(i).gameObject);
 		}
+		base.transform.DetachChildren();
 		this.GenerateOBS();
 		for (int j = 0; j < base.transform.childCount; j++)
 		{

@@ -220,6 +220,12 @@ namespace UnityEngine
 				position = world;
 		}
 
+		public void DetachChildren()
+		{
+			foreach (var child in children.ToArray())
+				child.SetParent(null);
+		}
+
 		public void Rotate(float xAngle, float yAngle, float zAngle) { eulerAngles += new Vector3(xAngle, yAngle, zAngle); }
 
 		internal override void Kill()
