@@ -9,7 +9,7 @@ public class ShakeOnTrigger : MonoBehaviour
 		// the shake in.
 		this._shakeInstance = CameraShaker.Instance.StartShake(2f, 15f, 2f);
 		this._shakeInstance.StartFadeOut(0f);
-		this._shakeInstance.DeleteOnInactive = true;
+		this._shakeInstance.DeleteOnInactive = false;
 	}
 
 	private void OnTriggerEnter(Collider c)

@@ -40,8 +40,9 @@ namespace EZCameraShake
 
 		public CameraShakeInstance StartShake(float magnitude, float roughness, float fadeInTime)
 		{
-			var shake = new CameraShakeInstance(this, magnitude, roughness);
+			var shake = new CameraShakeInstance(magnitude, roughness);
 			shake.StartFadeIn(fadeInTime);
+			shakes.Add(shake);
 			return shake;
 		}
 	}
@@ -51,13 +52,11 @@ namespace EZCameraShake
 		public float ScaleMagnitude = 1f;
 		public bool DeleteOnInactive;
 		internal float fadeOutAfterIn = -1f;
-		readonly CameraShaker shaker;
 		readonly float magnitude, roughness;
 		float fade, fadeRate, tick;
 
-		internal CameraShakeInstance(CameraShaker shaker, float magnitude, float roughness)
+		internal CameraShakeInstance(float magnitude, float roughness)
 		{
-			this.shaker = shaker;
 			this.magnitude = magnitude;
 			this.roughness = roughness;
 		}
@@ -67,8 +66,6 @@ namespace EZCameraShake
 		public void StartFadeIn(float time)
 		{
 			fadeRate = time > 0f ? 1f / time : 1e9f;
-			if (!shaker.shakes.Contains(this))
-				shaker.shakes.Add(this);
 		}
 
 		public void StartFadeOut(float time)

@@ -204,11 +204,14 @@ public class JobTests : GameTest
 		Assert.True(Vector3.Distance(rest, Camera.main.transform.position) < 0.001f);
 
 		var zone = new GameObject("Zone");
-		zone.transform.position = Ball.position;
+		zone.transform.position = new Vector3(0f, 0f, -50f);
 		zone.AddComponent<BoxCollider>().isTrigger = true;
 		zone.AddComponent<ShakeOnTrigger>();
 		Run("wait 0.5");
-		Assert.NotEqual(rest, Camera.main.transform.position);
+		Assert.True(Vector3.Distance(rest, Camera.main.transform.position) < 0.001f);
+		zone.transform.position = Ball.position;
+		Run("wait 0.5");
+		Assert.True(Vector3.Distance(rest, Camera.main.transform.position) > 0.1f);
 		zone.transform.position = new Vector3(0f, 0f, -50f);
 		Run("wait 3.5");
 		Assert.True(Vector3.Distance(rest, Camera.main.transform.position) < 0.001f);
