@@ -150,6 +150,8 @@ public class GameManager : MonoBehaviour, ContinueWapper.IContinueListener, AdMo
         SpeedPart.SetActive(false);
         ContinueWapper.Instance.show(this);
         var curScore = PlayerPrefs.GetInt("TempScore");
+        if (PlayerPrefs.GetInt("HighScore") < curScore)
+            PlayerPrefs.SetInt("HighScore", curScore);
     }
     private void ColorSet()
     {
