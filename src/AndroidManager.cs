@@ -13,10 +13,10 @@ public class AndroidManager : MonoBehaviour
 	{
 		if (AndroidManager.m_Instance == null)
 		{
-			GameObject gameObject = GameObject.Find("AndroidManager");
-			if (gameObject != null)
+			GameObject managerObject = GameObject.Find("AndroidManager");
+			if (managerObject != null)
 			{
-				AndroidManager.m_Instance = gameObject.GetComponent<AndroidManager>();
+				AndroidManager.m_Instance = managerObject.GetComponent<AndroidManager>();
 			}
 		}
 		if (AndroidManager.m_Instance == null)
@@ -33,10 +33,10 @@ public class AndroidManager : MonoBehaviour
 	{
 		if (AndroidManager.m_Instance == null)
 		{
-			GameObject gameObject = GameObject.Find("AndroidManager");
-			if (gameObject != null)
+			GameObject managerObject = GameObject.Find("AndroidManager");
+			if (managerObject != null)
 			{
-				AndroidManager.m_Instance = gameObject.GetComponent<AndroidManager>();
+				AndroidManager.m_Instance = managerObject.GetComponent<AndroidManager>();
 			}
 		}
 		if (AndroidManager.m_Instance == null)

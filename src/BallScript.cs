@@ -32,8 +32,8 @@ public class BallScript : MonoBehaviour
 			// This relies on the gate prefab hierarchy: child 1 of the gate's grandparent holds
 			// the collider that is switched off.
 			col.transform.parent.parent.GetChild(1).GetComponent<BoxCollider>().enabled = false;
-			GameObject gameObject = Object.Instantiate<GameObject>(this.GateDesPart, col.transform.position, Quaternion.identity);
-			ParticleSystem.MainModule main = gameObject.GetComponent<ParticleSystem>().main;
+			GameObject burst = Object.Instantiate<GameObject>(this.GateDesPart, col.transform.position, Quaternion.identity);
+			ParticleSystem.MainModule main = burst.GetComponent<ParticleSystem>().main;
 			// The pitch rises 0.1 per gate until it reaches about 3.1; a crash resets it to 0.
 			if (AudioManager._AudInstance.GateCol.pitch < 3.1)
 			{
@@ -42,7 +42,7 @@ public class BallScript : MonoBehaviour
 			AudioManager._AudInstance.GateCol.Play();
 			main.startColor = this.gm.GateBs;
 			this.LitBall.PlayJump();
-			Object.Destroy(gameObject, 1f);
+			Object.Destroy(burst, 1f);
 			this.player.ChangeMoveSpeed();
 		}
 		if (col.gameObject.tag == "Out")
@@ -55,10 +55,10 @@ public class BallScript : MonoBehaviour
 			col.GetComponent<BoxCollider>().enabled = false;
 			AudioManager._AudInstance.ColOut.Play();
 			AudioManager._AudInstance.GateCol.pitch = 0f;
-			GameObject gameObject2 = Object.Instantiate<GameObject>(this.DesPart, base.transform.position, Quaternion.identity);
-			ParticleSystem.MainModule main2 = gameObject2.GetComponent<ParticleSystem>().main;
-			main2.startColor = this.gm.GateBs;
-			Object.Destroy(gameObject2, 1f);
+			GameObject burst = Object.Instantiate<GameObject>(this.DesPart, base.transform.position, Quaternion.identity);
+			ParticleSystem.MainModule main = burst.GetComponent<ParticleSystem>().main;
+			main.startColor = this.gm.GateBs;
+			Object.Destroy(burst, 1f);
 		}
 	}
 

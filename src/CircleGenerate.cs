@@ -28,37 +28,37 @@ public class CircleGenerate : MonoBehaviour
 			if (i == 0)
 			{
 				// The int Range excludes its upper bound, so the first gate is always Obstacle[0].
-				GameObject gameObject = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, 1)]);
-				gameObject.transform.SetParent(base.transform);
-				gameObject.transform.localPosition = new Vector3(0f, 0f, (float)this.DistOfFirstObs);
+				GameObject gate = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, 1)]);
+				gate.transform.SetParent(base.transform);
+				gate.transform.localPosition = new Vector3(0f, 0f, (float)this.DistOfFirstObs);
 			}
 			else
 			{
 				if (PlayerPrefs.GetInt("Level") < 2)
 				{
-					GameObject gameObject2 = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, this.Obstacle.Length)]);
-					gameObject2.transform.SetParent(base.transform);
+					GameObject gate = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, this.Obstacle.Length)]);
+					gate.transform.SetParent(base.transform);
 					// Each gate goes DistBetwnObs past the previous one; with the defaults and
 					// this object at the origin, that is 30, 50, 70.
-					gameObject2.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+					gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
 				}
 				else
 				{
 					// From level 2 on, the values 8 and 9 out of 0 to 9 give a 20% chance of a
 					// moving gate with a random animation speed.
-					int num = Random.Range(0, 10);
-					if (num == 8 || num == 9)
+					int roll = Random.Range(0, 10);
+					if (roll == 8 || roll == 9)
 					{
-						GameObject gameObject3 = Object.Instantiate<GameObject>(this.MovingObstacle[Random.Range(0, this.MovingObstacle.Length)]);
-						gameObject3.transform.SetParent(base.transform);
-						gameObject3.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
-						gameObject3.GetComponent<Animator>().speed = Random.Range(0.3f, 1f);
+						GameObject gate = Object.Instantiate<GameObject>(this.MovingObstacle[Random.Range(0, this.MovingObstacle.Length)]);
+						gate.transform.SetParent(base.transform);
+						gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+						gate.GetComponent<Animator>().speed = Random.Range(0.3f, 1f);
 					}
 					else
 					{
-						GameObject gameObject4 = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, this.Obstacle.Length)]);
-						gameObject4.transform.SetParent(base.transform);
-						gameObject4.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+						GameObject gate = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, this.Obstacle.Length)]);
+						gate.transform.SetParent(base.transform);
+						gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
 					}
 				}
 				// The finish is placed only after the last gate, so at least two gates are needed.

@@ -10,10 +10,10 @@ public class ShakeByDistance : MonoBehaviour
 
 	private void Update()
 	{
-		float num = Vector3.Distance(this.Player.transform.position, base.transform.position);
+		float distance = Vector3.Distance(this.Player.transform.position, base.transform.position);
 		// Full shake at the player's position, none at Distance or beyond; at 5 of 10 the scale is
 		// 0.5.
-		this._shakeInstance.ScaleMagnitude = 1f - Mathf.Clamp01(num / this.Distance);
+		this._shakeInstance.ScaleMagnitude = 1f - Mathf.Clamp01(distance / this.Distance);
 	}
 
 	public GameObject Player;
