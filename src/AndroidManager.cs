@@ -23,7 +23,7 @@ public class AndroidManager : MonoBehaviour
 		{
 			AndroidManager androidManager = Object.Instantiate<AndroidManager>(Resources.Load<AndroidManager>("MobileManager/AndroidManager"));
 			androidManager.name = "AndroidManager";
-			AndroidManager.m_Instance = androidManager.GetComponent<AndroidManager>();
+			AndroidManager.m_Instance = androidManager;
 		}
 		Debug.Log("  Init SDK  ");
 		return AndroidManager.m_Instance;
@@ -43,7 +43,7 @@ public class AndroidManager : MonoBehaviour
 		{
 			AndroidManager androidManager = Object.Instantiate<AndroidManager>(Resources.Load<AndroidManager>("MobileManager/AndroidManager"));
 			androidManager.name = "AndroidManager";
-			AndroidManager.m_Instance = androidManager.GetComponent<AndroidManager>();
+			AndroidManager.m_Instance = androidManager;
 		}
 		Debug.Log("  Init SDK ");
 		return AndroidManager.m_Instance;

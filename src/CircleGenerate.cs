@@ -30,7 +30,7 @@ public class CircleGenerate : MonoBehaviour
 				// The int Range excludes its upper bound, so the first gate is always Obstacle[0].
 				GameObject gate = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, 1)]);
 				gate.transform.SetParent(base.transform);
-				gate.transform.localPosition = new Vector3(0f, 0f, (float)this.DistOfFirstObs);
+				gate.transform.localPosition = new Vector3(0f, 0f, this.DistOfFirstObs);
 			}
 			else
 			{
@@ -40,7 +40,7 @@ public class CircleGenerate : MonoBehaviour
 					gate.transform.SetParent(base.transform);
 					// Each gate goes DistBetwnObs past the previous one; with the defaults and
 					// this object at the origin, that is 30, 50, 70.
-					gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+					gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + this.DistBetwnObs);
 				}
 				else
 				{
@@ -51,14 +51,14 @@ public class CircleGenerate : MonoBehaviour
 					{
 						GameObject gate = Object.Instantiate<GameObject>(this.MovingObstacle[Random.Range(0, this.MovingObstacle.Length)]);
 						gate.transform.SetParent(base.transform);
-						gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+						gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + this.DistBetwnObs);
 						gate.GetComponent<Animator>().speed = Random.Range(0.3f, 1f);
 					}
 					else
 					{
 						GameObject gate = Object.Instantiate<GameObject>(this.Obstacle[Random.Range(0, this.Obstacle.Length)]);
 						gate.transform.SetParent(base.transform);
-						gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + (float)this.DistBetwnObs);
+						gate.transform.localPosition = new Vector3(0f, 0f, base.transform.GetChild(i - 1).position.z + this.DistBetwnObs);
 					}
 				}
 				// The finish is placed only after the last gate, so at least two gates are needed.
@@ -68,11 +68,11 @@ public class CircleGenerate : MonoBehaviour
 				{
 					if (!GameObject.FindGameObjectWithTag("Finish"))
 					{
-						Object.Instantiate<GameObject>(this.FinishOBJ).transform.position = new Vector3(0f, 1.5f, base.transform.GetChild(i).localPosition.z + (float)this.DistLastObsFinish);
+						Object.Instantiate<GameObject>(this.FinishOBJ).transform.position = new Vector3(0f, 1.5f, base.transform.GetChild(i).localPosition.z + this.DistLastObsFinish);
 					}
 					else
 					{
-						GameObject.FindGameObjectWithTag("Finish").transform.localPosition = new Vector3(0f, 1.5f, base.transform.GetChild(i).localPosition.z + (float)this.DistLastObsFinish);
+						GameObject.FindGameObjectWithTag("Finish").transform.localPosition = new Vector3(0f, 1.5f, base.transform.GetChild(i).localPosition.z + this.DistLastObsFinish);
 					}
 				}
 			}

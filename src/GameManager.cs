@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour, ContinueWapper.IContinueListener, AdMo
         ProgSlider.gameObject.SetActive(false);
         ScoreText.gameObject.SetActive(false);
         LevelNoText.gameObject.SetActive(false);
-        LevelNoText.GetComponent<Text>().text = "Level " + PlayerPrefs.GetInt("Level");
+        LevelNoText.text = "Level " + PlayerPrefs.GetInt("Level");
         SpeedPart.SetActive(false);
         ColorSet();
         AndroidManager.GetInstance().ShowBannerAd();
